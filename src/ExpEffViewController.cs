@@ -45,7 +45,7 @@ public class ExpEffViewController : MonoBehaviour
 
 		addListener();
 
-		if( expViewController != null )
+		if( expViewController != null && trans_vfx_end != null )
 		{
 			// Hands bar updates over to this class, so ExpViewController ignores OnAddExp and
 			// waits for the effect to arrive.

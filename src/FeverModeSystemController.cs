@@ -16,11 +16,10 @@ public class FeverModeSystemController : MonoBehaviour
 
 	void Awake()
 	{
-		// Destroy only removes this component at frame end and does not return, so the duplicate
-		// still takes over _Instance and runs addListener.
 		if( FindObjectsOfType( typeof(FeverModeSystemController) ).Length > 1 )
 		{
     		Destroy( this );
+			return;
 		}
 
 		_Instance = this;

@@ -37,6 +37,7 @@ public class FeverModeViewController : MonoBehaviour
 		if( FindObjectsOfType( typeof(FeverModeViewController) ).Length > 1 )
 		{
     		Destroy( this );
+			return;
 		}
 
 		_Instance = this;

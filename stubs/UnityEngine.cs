@@ -135,7 +135,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(c)) continue;
 				if (c.every > 0) c.at += c.every; else invokes.Remove(c);
-				call(c.mb, c.m);
+				if (!c.mb.destroyed) call(c.mb, c.m);
 			}
 			foreach (var r in routines.Where(r => r.at <= Time.time).ToArray())
 			{

@@ -90,6 +90,11 @@ public class GameTests
 	public void FullGaugeClickStartsFeverModeUntilFeverModeSec()
 	{
 		load(1, 3);
+		GameObject duplicate = new GameObject("Duplicate");
+		duplicate.AddComponent<FeverModeSystemController>();
+		FeverModeViewController copy = duplicate.AddComponent<FeverModeViewController>();
+		copy.uis_feverModeFrontLayer = view.uis_feverModeFrontLayer;
+		copy.tp_feverBtnShakeEff = view.tp_feverBtnShakeEff;
 		Engine.Run(1);
 		AdMediationController.GetInstance().showIncentivizedAd();
 		Program.click();
