@@ -60,7 +60,7 @@ public class ExpViewController : MonoBehaviour
 	{
 		uiLabel_Exp.text = currentExp + "/" + requireExp;
 		// A requireExp of zero makes this ratio infinite or NaN; Clamp01 turns infinity into 1.
-		updateExpSlider( (float)currentExp/(float)requireExp, _immediate );
+		updateExpSlider( (float)currentExp/requireExp, _immediate );
 	}
 
 	private void updateExpSlider( float f, bool _immediate = true )

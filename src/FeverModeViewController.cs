@@ -294,7 +294,7 @@ public class FeverModeViewController : MonoBehaviour
 
         // Ratio of saved to needed slots, e.g. 2 of 4 gives 0.5. A zero slotToFeverMode gives NaN
         // or infinity, and 0/0 makes the != check always true.
-        _targetValue = (float)GameData.GetInstance().currentPlayerData.savedFeverModeSlot / (float)GameController.GetInstance().slotToFeverMode;
+        _targetValue = (float)GameData.GetInstance().currentPlayerData.savedFeverModeSlot / GameController.GetInstance().slotToFeverMode;
 
         if ( uis_feverMode.fillAmount != _targetValue )
         {
