@@ -138,7 +138,7 @@ public class ExpEffViewController : MonoBehaviour
     /// On level-up, pending sequences are killed so that stale pre-level exp values cannot
     /// overwrite the bar reset by ExpViewController.
     /// </summary>
-    private void onLevelUp(int _i)
+    private void onLevelUp(int lv)
     {
         for (int i = 0; i < l_seq.Count; i++)
         {
